@@ -71,5 +71,6 @@
         </div>
     </div>
     </form>
+    <% if (bClose) { %><script type="text/javascript">window.close();</script><% } %>
 </body>
 </html>
