@@ -36,8 +36,10 @@ const input = (page, id) => inputs(page).find((tag) => attr(tag, 'id') === id);
 
 /** The value (or text) of the element with that id. */
 function value(page, id) {
+    const tag = input(page, id);
+    if (tag) return attr(tag, 'value');
     const element = page.html.match(new RegExp(`<(textarea|span|label)[^>]*id="${id}"[^>]*>([\\s\\S]*?)</\\1>`));
-    return input(page, id) ? attr(input(page, id), 'value') : element && decode(element[2]).trim();
+    return element && decode(element[2]).trim();
 }
 
 /** Whether the button with that id is disabled. */
