@@ -68,6 +68,25 @@ test('a desktop browser is shown only the notices that do not log off unless Dat
     assert.match(page.html, /window\.close\(\)/);
     page = await open('UserId=DESK1&GroupId=GRP1&Data=x', DESKTOP);
     assert.deepStrictEqual([title(page), value(page, 'lblTotalNotice')], ['Margin Policy', '1/1']);
+
+    // With both display flags ON, a user named only in the query string, with no Data, is sent on to NetNet.aspx.
+    const config = path.join(__dirname, '../src/OdinWebCommon/web.config');
+    const settings = fs.readFileSync(config, 'utf8');
+    // Written whole and renamed into place; the site restarts on the change and loses a request sent in its first moment.
+    const write = async (text) => {
+        fs.writeFileSync(`${config}.new`, text);
+        fs.renameSync(`${config}.new`, config);
+        await new Promise((resolve) => setTimeout(resolve, 2000));
+    };
+    await write(settings.replace('"ADDENDUM_NOTICE_POPDISPLAY_FLAG" value="OFF"', '"ADDENDUM_NOTICE_POPDISPLAY_FLAG" value="ON"'));
+    try {
+        const sentOn = /window\.location\.replace\('\.\.\/Trading\/NetNet\.aspx\?'/;
+        assert.match((await open('UserId=DESK2&GroupId=NONE', DESKTOP)).html, sentOn, 'no notice at all');
+        page = await click(await click(await open('UserId=DESK3&GroupId=GRP1', DESKTOP), 'btnReject'), 'btnReject');
+        assert.match(page.html, sentOn, 'each notice rejected');
+    } finally {
+        await write(settings);
+    }
 });
 
 test('a failure is written to the error log and the page still answers', async () => {

@@ -220,7 +220,7 @@ public partial class NoticeDisplay : FT.BasePage
                         {
                             if (ConfigManager.ADDENDUM_NOTICE_DISPLAY_FLAG == "ON" && (Convert.ToString(ConfigurationManager.AppSettings["ADDENDUM_NOTICE_POPDISPLAY_FLAG"]) == "ON"))
                             {
-                                Response.Write("<script>window.location.replace('../Trading/NetNet.aspx?" + HttpUtility.JavaScriptStringEncode(ViewState["Data"].ToString()) + "','hMain" + HttpUtility.JavaScriptStringEncode(Convert.ToString(SessionManager.GetLoggedinUser.UserCode)) + "');</script>");
+                                Response.Write("<script>window.location.replace('../Trading/NetNet.aspx?" + HttpUtility.JavaScriptStringEncode(Convert.ToString(ViewState["Data"])) + "','hMain" + HttpUtility.JavaScriptStringEncode(Convert.ToString(SessionManager.GetLoggedinUser?.UserCode)) + "');</script>");
                             } else
                             {
                                 bClose = true;
@@ -236,7 +236,7 @@ public partial class NoticeDisplay : FT.BasePage
                     {
                         if (ConfigManager.ADDENDUM_NOTICE_DISPLAY_FLAG == "ON" && (Convert.ToString(ConfigurationManager.AppSettings["ADDENDUM_NOTICE_POPDISPLAY_FLAG"]) == "ON"))
                         {
-                            Response.Write("<script>window.location.replace('../Trading/NetNet.aspx?" + HttpUtility.JavaScriptStringEncode(ViewState["Data"].ToString()) + "','hMain" + HttpUtility.JavaScriptStringEncode(Convert.ToString(SessionManager.GetLoggedinUser.UserCode)) + "');</script>");
+                            Response.Write("<script>window.location.replace('../Trading/NetNet.aspx?" + HttpUtility.JavaScriptStringEncode(Convert.ToString(ViewState["Data"])) + "','hMain" + HttpUtility.JavaScriptStringEncode(Convert.ToString(SessionManager.GetLoggedinUser?.UserCode)) + "');</script>");
                         }
                         else
                         {
@@ -426,6 +426,10 @@ public partial class NoticeDisplay : FT.BasePage
 
             objResp = SaveNoticeStatusDetails("A", strUserID, strGroupId, objAddendum.NoticeID, Utility.GetClientIpAddress(Page));
             string strResults = objResp.Messages[0];
+            if (!objResp.ResponseStatus)
+            {
+                ClientScript.RegisterStartupScript(GetType(), "NoticeStatus", "alert('" + HttpUtility.JavaScriptStringEncode(strResults) + "');", true);
+            }
 
             BindNoticeWindow(intCurrIndex);
         }
