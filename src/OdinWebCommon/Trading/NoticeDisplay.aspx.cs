@@ -179,7 +179,7 @@ public partial class NoticeDisplay : FT.BasePage
                         ViewState["NoticeIDList"] = strNoticeIDList;
                         ViewState["NoticeTitleList"] = strNoticeTitleList;
                         ViewState["ActionOnRejectedList"] = strActionOnRejectedList;
-                        ViewState["NoticeTShowChkBoxListitleList"] = strShowChkBoxList;
+                        ViewState["ShowChkBoxList"] = strShowChkBoxList;
                         ViewState["ChkBoxLabelList"] = strChkBoxLabelList;
                         ViewState["LogOffMessageList"] = strLogOffMessageList;
                         ViewState["NoticeId"] = strNoticeIDArray[0];
@@ -280,12 +280,12 @@ public partial class NoticeDisplay : FT.BasePage
             hidNextNo.Value = Convert.ToString(intTotalNotice);
         }
 
-        string strarrNoticeList, strarrNoticeIDList, strarrNoticeTitleList, strarrActionOnRejectedList, strarrShowChkBoxListList, strarrChkBoxLabelList, strarrLogOffMessageList;
+        string strarrNoticeList, strarrNoticeIDList, strarrNoticeTitleList, strarrActionOnRejectedList, strarrShowChkBoxList, strarrChkBoxLabelList, strarrLogOffMessageList;
         strarrNoticeList = Convert.ToString(ViewState["NoticeList"]);
         strarrNoticeIDList = Convert.ToString(ViewState["NoticeIDList"]);
         strarrNoticeTitleList = Convert.ToString(ViewState["NoticeTitleList"]);
         strarrActionOnRejectedList = Convert.ToString(ViewState["ActionOnRejectedList"]);
-        strarrShowChkBoxListList = Convert.ToString(ViewState["NoticeTShowChkBoxListitleList"]);
+        strarrShowChkBoxList = Convert.ToString(ViewState["ShowChkBoxList"]);
         strarrChkBoxLabelList = Convert.ToString(ViewState["ChkBoxLabelList"]);
         strarrLogOffMessageList = Convert.ToString(ViewState["LogOffMessageList"]);
 
@@ -294,7 +294,7 @@ public partial class NoticeDisplay : FT.BasePage
         strNoticeIDArray = strarrNoticeIDList.Split('|');
         strNoticeTitleArray = strarrNoticeTitleList.Split('|');
         strActionOnRejectedListArray = strarrActionOnRejectedList.Split('|');
-        strShowChkBoxListArray = strarrShowChkBoxListList.Split('|');
+        strShowChkBoxListArray = strarrShowChkBoxList.Split('|');
         strChkBoxLabelListArray = strarrChkBoxLabelList.Split('|');
         strLogOffMessageListArray = strarrLogOffMessageList.Split('|');
 
@@ -395,12 +395,12 @@ public partial class NoticeDisplay : FT.BasePage
             objAddendum.GroupID = strGroupId;
             objAddendum.UserId = strUserID;
 
-            string strarrNoticeList, strarrNoticeIDList, strarrNoticeTitleList, strarrActionOnRejectedList, strarrShowChkBoxListList, strarrChkBoxLabelList, strarrLogOffMessageList;
+            string strarrNoticeList, strarrNoticeIDList, strarrNoticeTitleList, strarrActionOnRejectedList, strarrShowChkBoxList, strarrChkBoxLabelList, strarrLogOffMessageList;
             strarrNoticeList = Convert.ToString(ViewState["NoticeList"]);
             strarrNoticeIDList = Convert.ToString(ViewState["NoticeIDList"]);
             strarrNoticeTitleList = Convert.ToString(ViewState["NoticeTitleList"]);
             strarrActionOnRejectedList = Convert.ToString(ViewState["ActionOnRejectedList"]);
-            strarrShowChkBoxListList = Convert.ToString(ViewState["NoticeTShowChkBoxListitleList"]);
+            strarrShowChkBoxList = Convert.ToString(ViewState["ShowChkBoxList"]);
             strarrChkBoxLabelList = Convert.ToString(ViewState["ChkBoxLabelList"]);
             strarrLogOffMessageList = Convert.ToString(ViewState["LogOffMessageList"]);
 
@@ -409,7 +409,7 @@ public partial class NoticeDisplay : FT.BasePage
             strNoticeIDArray = strarrNoticeIDList.Split('|');
             strNoticeTitleArray = strarrNoticeTitleList.Split('|');
             strActionOnRejectedListArray = strarrActionOnRejectedList.Split('|');
-            strShowChkBoxListArray = strarrShowChkBoxListList.Split('|');
+            strShowChkBoxListArray = strarrShowChkBoxList.Split('|');
             strChkBoxLabelListArray = strarrChkBoxLabelList.Split('|');
             strLogOffMessageListArray = strarrLogOffMessageList.Split('|');
 
@@ -539,12 +539,12 @@ public partial class NoticeDisplay : FT.BasePage
             objAddendum.GroupID = strGroupId;
             objAddendum.UserId = strUserID;
 
-            string strarrNoticeList, strarrNoticeIDList, strarrNoticeTitleList, strarrActionOnRejectedList, strarrShowChkBoxListList, strarrChkBoxLabelList, strarrLogOffMessageList;
+            string strarrNoticeList, strarrNoticeIDList, strarrNoticeTitleList, strarrActionOnRejectedList, strarrShowChkBoxList, strarrChkBoxLabelList, strarrLogOffMessageList;
             strarrNoticeList = Convert.ToString(ViewState["NoticeList"]);
             strarrNoticeIDList = Convert.ToString(ViewState["NoticeIDList"]);
             strarrNoticeTitleList = Convert.ToString(ViewState["NoticeTitleList"]);
             strarrActionOnRejectedList = Convert.ToString(ViewState["ActionOnRejectedList"]);
-            strarrShowChkBoxListList = Convert.ToString(ViewState["NoticeTShowChkBoxListitleList"]);
+            strarrShowChkBoxList = Convert.ToString(ViewState["ShowChkBoxList"]);
             strarrChkBoxLabelList = Convert.ToString(ViewState["ChkBoxLabelList"]);
             strarrLogOffMessageList = Convert.ToString(ViewState["LogOffMessageList"]);
 
@@ -553,7 +553,7 @@ public partial class NoticeDisplay : FT.BasePage
             strNoticeIDArray = strarrNoticeIDList.Split('|');
             strNoticeTitleArray = strarrNoticeTitleList.Split('|');
             strActionOnRejectedListArray = strarrActionOnRejectedList.Split('|');
-            strShowChkBoxListArray = strarrShowChkBoxListList.Split('|');
+            strShowChkBoxListArray = strarrShowChkBoxList.Split('|');
             strChkBoxLabelListArray = strarrChkBoxLabelList.Split('|');
             strLogOffMessageListArray = strarrLogOffMessageList.Split('|');
 
