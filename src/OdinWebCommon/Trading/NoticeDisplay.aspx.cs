@@ -119,8 +119,7 @@ public partial class NoticeDisplay : FT.BasePage
 
                     if (ViewState["RejectedNotices"] != null)
                     {
-                        List<int> lstRejectedListID = new List<int>();
-                        lstRejectedListID = (List<int>)ViewState["RejectedNotices"];
+                        List<int> lstRejectedListID = (List<int>)ViewState["RejectedNotices"];
                         if (lstRejectedListID.Count > 0)
                         {
                             for (int i = 0; i < lstRejectedListID.Count; i++)
@@ -151,13 +150,6 @@ public partial class NoticeDisplay : FT.BasePage
                         string strLogOffMessageList = string.Join("|", tmpStrLogOffMessageList.ToArray());
 
                         intArrLength = strNoticeList.Split('|').Length;
-                        strNoticeArray = new string[intArrLength];
-                        strNoticeIDArray = new string[intArrLength];
-                        strNoticeTitleArray = new string[intArrLength];
-                        strActionOnRejectedListArray = new string[intArrLength];
-                        strShowChkBoxListArray = new string[intArrLength];
-                        strChkBoxLabelListArray = new string[intArrLength];
-                        strLogOffMessageListArray = new string[intArrLength];
 
                         //convert string to arrays
                         strNoticeArray = strNoticeList.Split('|');
@@ -309,7 +301,6 @@ public partial class NoticeDisplay : FT.BasePage
         ViewState["NextChkBoxLabel"] = strChkBoxLabelListArray[inNxtIndx];
         ViewState["NextLogOffMessage"] = strLogOffMessageListArray[inNxtIndx];
 
-        inNxtIndx = 0;
         //For Previous Array
         inNxtIndx = intPreviousNoticeNo - 1;
         ViewState["intPreviousArrayNo"] = Convert.ToString(intPreviousNoticeNo);
@@ -448,8 +439,7 @@ public partial class NoticeDisplay : FT.BasePage
         {
             fromProduct = FT.Constant.Constants.AddendumNoticeProducts.MOBILE;
         }
-        string strResults = string.Empty;
-        strResults = (string)objDb.ExecuteScalar("stp_NoticeStatus", "A", UserId, GroupID, _intNoticeID, strClientIPAddress, string.Empty, 1, fromProduct);
+        string strResults = (string)objDb.ExecuteScalar("stp_NoticeStatus", "A", UserId, GroupID, _intNoticeID, strClientIPAddress, string.Empty, 1, fromProduct);
 
         _objResp.Messages = new List<string>();
         if (strResults == null)
@@ -592,8 +582,7 @@ public partial class NoticeDisplay : FT.BasePage
                 Response.Redirect("../logout.aspx", true);
             }
             if (ViewState["RejectedNotices"] != null) {
-                List<int> lstRejectedNotices = new List<int>();
-                lstRejectedNotices = (List<int>)ViewState["RejectedNotices"];
+                List<int> lstRejectedNotices = (List<int>)ViewState["RejectedNotices"];
                 lstRejectedNotices.Add(objAddendum.NoticeID);
 
                 ViewState["RejectedNotices"] = lstRejectedNotices;
