@@ -75,10 +75,10 @@ public partial class NoticeDisplay : FT.BasePage
             if (objUser == null)
             {
                 if (Request.QueryString["UserId"] != null)
-                    strUserID = Convert.ToString(Request.QueryString["UserId"]).Trim();
+                    strUserID = Request.QueryString["UserId"].Trim();
 
                 if (Request.QueryString["GroupId"] != null)
-                    strGroupId = Convert.ToString(Request.QueryString["GroupId"]).Trim();
+                    strGroupId = Request.QueryString["GroupId"].Trim();
             }
             else
             {
@@ -87,7 +87,7 @@ public partial class NoticeDisplay : FT.BasePage
             }
             if (Request.QueryString["Data"] != null)
             {
-                strQueryParams = Request.QueryString["Data"].ToString();
+                strQueryParams = Request.QueryString["Data"];
                 ViewState["Data"] = strQueryParams;
                 objAddendum.ActionOnRejectType = FT.Constant.Constants.AddendumNotice_ActionOnRejectType.not_defined;
             }
@@ -373,10 +373,10 @@ public partial class NoticeDisplay : FT.BasePage
             if (objUser == null)
             {
                 if (Request.QueryString["UserId"] != null)
-                    strUserID = Convert.ToString(Request.QueryString["UserId"]).Trim();
+                    strUserID = Request.QueryString["UserId"].Trim();
 
                 if (Request.QueryString["GroupId"] != null)
-                    strGroupId = Convert.ToString(Request.QueryString["GroupId"]).Trim();
+                    strGroupId = Request.QueryString["GroupId"].Trim();
             }
             else
             {
@@ -516,10 +516,10 @@ public partial class NoticeDisplay : FT.BasePage
             if (objUser == null)
             {
                 if (Request.QueryString["UserId"] != null)
-                    strUserID = Convert.ToString(Request.QueryString["UserId"]).Trim();
+                    strUserID = Request.QueryString["UserId"].Trim();
 
                 if (Request.QueryString["GroupId"] != null)
-                    strGroupId = Convert.ToString(Request.QueryString["GroupId"]).Trim();
+                    strGroupId = Request.QueryString["GroupId"].Trim();
             }
             else
             {
@@ -566,9 +566,9 @@ public partial class NoticeDisplay : FT.BasePage
                 objRejctAddendum.UserId = strUserID;
                 objRejctAddendum.GroupID = strGroupId;
 
-                objRejctAddendum.NoticeID = Convert.ToInt32(objAddendum.NoticeID);
+                objRejctAddendum.NoticeID = objAddendum.NoticeID;
                 objRejctAddendum.AcceptOrRejectStatus = 0;
-                objRejctAddendum.ClientIPAddress = hidClientIP.Value.ToString();
+                objRejctAddendum.ClientIPAddress = hidClientIP.Value;
                 if (!IsMobileRequest)
                 {
                     objRejctAddendum.FromProduct = FT.Constant.Constants.AddendumNoticeProducts.WEBADMIN;
