@@ -468,10 +468,10 @@ public partial class NoticeDisplay : FT.BasePage
             string strChkBoxLabel = Convert.ToString(ViewState["PrevChkBoxLabel"]);
             string strLogOffMessage = Convert.ToString(ViewState["PrevLogOffMessage"]);
             int intCurrIndex = Convert.ToInt32(ViewState["intPreviousArrayNo"]);
-            int intTotalNews = Convert.ToInt32(ViewState["TotalNotices"]);
+            int intTotalNotices = Convert.ToInt32(ViewState["TotalNotices"]);
 
             ViewState["ArrayNo"] = intCurrIndex;
-            BindNoticeTextBox(strTitle, strNotice, intCurrIndex, intTotalNews, strActionOnReject, strShowChkBox, strChkBoxLabel, strLogOffMessage, ViewState["PrevNoticeID"].ToString());
+            BindNoticeTextBox(strTitle, strNotice, intCurrIndex, intTotalNotices, strActionOnReject, strShowChkBox, strChkBoxLabel, strLogOffMessage, ViewState["PrevNoticeID"].ToString());
         }
         catch (Exception theEx)
         {
@@ -491,11 +491,11 @@ public partial class NoticeDisplay : FT.BasePage
             string strShowChkBox = Convert.ToString(ViewState["NextShowChkBox"]);
             string strChkBoxLabel = Convert.ToString(ViewState["NextChkBoxLabel"]);
             string strLogOffMessage = Convert.ToString(ViewState["NextLogOffMessage"]);
-            int intTotalNews = Convert.ToInt32(ViewState["TotalNotices"]);
+            int intTotalNotices = Convert.ToInt32(ViewState["TotalNotices"]);
             int intCurrIndex = Convert.ToInt32(ViewState["intNextArrayNo"]);
 
             ViewState["ArrayNo"] = intCurrIndex;
-            BindNoticeTextBox(strTitle, strNotice, intCurrIndex, intTotalNews, strActionOnReject, strShowChkBox, strChkBoxLabel, strLogOffMessage, ViewState["NextIDofNotice"].ToString());
+            BindNoticeTextBox(strTitle, strNotice, intCurrIndex, intTotalNotices, strActionOnReject, strShowChkBox, strChkBoxLabel, strLogOffMessage, ViewState["NextIDofNotice"].ToString());
         }
         catch (Exception theEx)
         {
